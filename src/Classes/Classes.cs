@@ -123,11 +123,12 @@ namespace GCCUI.Classes
         public static List<string> GetDatabases(string serverName, string user, string password)
         {
             StringBuilder console = new StringBuilder();
+            TextWriter standardOut = Console.Out;
             using (var consoleOut = new StringWriter(console))
             {
                 Console.SetOut(consoleOut);
                 GCC.databases.list(serverName, user, password);
-                Console.SetOut(Console.Out);
+                Console.SetOut(standardOut);
             }
             return ParseDatabases(console.ToString());
         }
@@ -173,11 +174,12 @@ namespace GCCUI.Classes
         {
             if (clearCache) SystemConfig.Instance = null; //Forces a cache refresh.
             StringBuilder console = new StringBuilder();
+            TextWriter standardOut = Console.Out;
             using (var consoleOut = new StringWriter(console))
             {
                 Console.SetOut(consoleOut);
                 command.Invoke();
-                Console.SetOut(Console.Out);
+                Console.SetOut(standardOut);
             }
             return console.ToString();
         }
@@ -537,11 +539,12 @@ namespace GCCUI.Classes
         public ServiceTypes(Connection connection)
         {
             StringBuilder console = new StringBuilder();
+            TextWriter standardOut = Console.Out;
             using (var consoleOut = new StringWriter(console))
             {
                 Console.SetOut(consoleOut);
                 GCC.services.types(connection.Number);
-                Console.SetOut(Console.Out);
+                Console.SetOut(standardOut);
             }
             ConsoleOutput = console.ToString();
             ParseServiceTypes();
