@@ -1,0 +1,114 @@
+namespace GCCUI
+{
+    partial class FormGCC
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.toolStrip = new System.Windows.Forms.ToolStrip();
+            this.comboConnections = new System.Windows.Forms.ToolStripComboBox();
+            this.buttonRefresh = new System.Windows.Forms.ToolStripButton();
+            this.gridServices = new System.Windows.Forms.DataGridView();
+            this.columnNumber = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnStatus = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnRepositoryName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnConnection = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.statusStrip = new System.Windows.Forms.StatusStrip();
+            this.labelVersion = new System.Windows.Forms.ToolStripStatusLabel();
+            this.labelCounts = new System.Windows.Forms.ToolStripStatusLabel();
+            this.toolStrip.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.gridServices)).BeginInit();
+            this.statusStrip.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // toolStrip
+            // 
+            this.toolStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
+            this.toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.comboConnections,
+            this.buttonRefresh});
+            // 
+            // comboConnections
+            // 
+            this.comboConnections.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboConnections.ToolTipText = "Connection";
+            // 
+            // buttonRefresh
+            // 
+            this.buttonRefresh.Image = global::GCCUI.Properties.Resources.Refresh;
+            this.buttonRefresh.Text = "Refresh";
+            this.buttonRefresh.Click += new System.EventHandler(this.buttonRefresh_Click);
+            // 
+            // gridServices
+            // 
+            this.gridServices.AllowUserToAddRows = false;
+            this.gridServices.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
+            this.gridServices.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.columnNumber,
+            this.columnName,
+            this.columnStatus,
+            this.columnRepositoryName,
+            this.columnConnection});
+            this.gridServices.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.gridServices.ReadOnly = true;
+            this.gridServices.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.columnNumber.HeaderText = "#";
+            this.columnName.HeaderText = "Name";
+            this.columnStatus.HeaderText = "Status";
+            this.columnRepositoryName.HeaderText = "Repository Name";
+            this.columnConnection.HeaderText = "Connection";
+            // 
+            // statusStrip
+            // 
+            this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.labelVersion,
+            this.labelCounts});
+            // 
+            // FormGCC
+            // 
+            this.ClientSize = new System.Drawing.Size(1100, 600);
+            this.Controls.Add(this.gridServices);
+            this.Controls.Add(this.statusStrip);
+            this.Controls.Add(this.toolStrip);
+            this.Icon = global::GCCUI.Properties.Resources.ProgramIcon;
+            this.Text = "GCC UI";
+            this.Load += new System.EventHandler(this.FormGCC_Load);
+            this.toolStrip.ResumeLayout(false);
+            this.toolStrip.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.gridServices)).EndInit();
+            this.statusStrip.ResumeLayout(false);
+            this.statusStrip.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        internal System.Windows.Forms.ToolStrip toolStrip;
+        internal System.Windows.Forms.ToolStripComboBox comboConnections;
+        internal System.Windows.Forms.ToolStripButton buttonRefresh;
+        internal System.Windows.Forms.DataGridView gridServices;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnNumber;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnStatus;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnRepositoryName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnConnection;
+        internal System.Windows.Forms.StatusStrip statusStrip;
+        internal System.Windows.Forms.ToolStripStatusLabel labelVersion;
+        internal System.Windows.Forms.ToolStripStatusLabel labelCounts;
+    }
+}
