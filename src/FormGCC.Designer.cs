@@ -20,6 +20,9 @@ namespace GCCUI
             this.toolStrip = new System.Windows.Forms.ToolStrip();
             this.comboConnections = new System.Windows.Forms.ToolStripComboBox();
             this.buttonRefresh = new System.Windows.Forms.ToolStripButton();
+            this.buttonStart = new System.Windows.Forms.ToolStripButton();
+            this.buttonStop = new System.Windows.Forms.ToolStripButton();
+            this.buttonLicense = new System.Windows.Forms.ToolStripButton();
             this.gridServices = new System.Windows.Forms.DataGridView();
             this.columnNumber = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.columnName = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -29,6 +32,7 @@ namespace GCCUI
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.labelVersion = new System.Windows.Forms.ToolStripStatusLabel();
             this.labelCounts = new System.Windows.Forms.ToolStripStatusLabel();
+            this.labelOutput = new System.Windows.Forms.ToolStripStatusLabel();
             this.toolStrip.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gridServices)).BeginInit();
             this.statusStrip.SuspendLayout();
@@ -39,7 +43,10 @@ namespace GCCUI
             this.toolStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.comboConnections,
-            this.buttonRefresh});
+            this.buttonRefresh,
+            this.buttonStart,
+            this.buttonStop,
+            this.buttonLicense});
             // 
             // comboConnections
             // 
@@ -51,6 +58,24 @@ namespace GCCUI
             this.buttonRefresh.Image = global::GCCUI.Properties.Resources.Refresh;
             this.buttonRefresh.Text = "Refresh";
             this.buttonRefresh.Click += new System.EventHandler(this.buttonRefresh_Click);
+            // 
+            // buttonStart
+            // 
+            this.buttonStart.Image = global::GCCUI.Properties.Resources.service_start;
+            this.buttonStart.Text = "Start";
+            this.buttonStart.Click += new System.EventHandler(this.buttonStart_Click);
+            // 
+            // buttonStop
+            // 
+            this.buttonStop.Image = global::GCCUI.Properties.Resources.service_stop;
+            this.buttonStop.Text = "Stop";
+            this.buttonStop.Click += new System.EventHandler(this.buttonStop_Click);
+            // 
+            // buttonLicense
+            // 
+            this.buttonLicense.Image = global::GCCUI.Properties.Resources.help;
+            this.buttonLicense.Text = "License";
+            this.buttonLicense.Click += new System.EventHandler(this.buttonLicense_Click);
             // 
             // gridServices
             // 
@@ -75,7 +100,8 @@ namespace GCCUI
             // 
             this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.labelVersion,
-            this.labelCounts});
+            this.labelCounts,
+            this.labelOutput});
             // 
             // FormGCC
             // 
@@ -101,6 +127,9 @@ namespace GCCUI
         internal System.Windows.Forms.ToolStrip toolStrip;
         internal System.Windows.Forms.ToolStripComboBox comboConnections;
         internal System.Windows.Forms.ToolStripButton buttonRefresh;
+        internal System.Windows.Forms.ToolStripButton buttonStart;
+        internal System.Windows.Forms.ToolStripButton buttonStop;
+        internal System.Windows.Forms.ToolStripButton buttonLicense;
         internal System.Windows.Forms.DataGridView gridServices;
         private System.Windows.Forms.DataGridViewTextBoxColumn columnNumber;
         private System.Windows.Forms.DataGridViewTextBoxColumn columnName;
@@ -110,5 +139,6 @@ namespace GCCUI
         internal System.Windows.Forms.StatusStrip statusStrip;
         internal System.Windows.Forms.ToolStripStatusLabel labelVersion;
         internal System.Windows.Forms.ToolStripStatusLabel labelCounts;
+        internal System.Windows.Forms.ToolStripStatusLabel labelOutput;
     }
 }

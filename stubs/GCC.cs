@@ -93,8 +93,26 @@ namespace Grooper
             {
                 var config = SystemConfig.Instance;
                 PrintTable(new[] { "#", "Name", "Status", "Repository Name", "Connection" },
-                    config.Services.Select((s, i) => new[] { (i + 1).ToString(), s.Name, s.Status,
+                    config.Services.Select((s, i) => new[] { (i + 1).ToString(), s.Name, StatusOf(s),
                         Find(config.DataSources, s.Connection, "connection").RepositoryName, s.Connection.ToString() }));
+            });
+
+            private static string StatusOf(InstalledService service) => DateTime.UtcNow >= service.PendingUntil ? service.Status
+                : service.Status == nameof(ServiceControllerStatus.Running) ? nameof(ServiceControllerStatus.StartPending)
+                : nameof(ServiceControllerStatus.StopPending);
+
+            public static void start(int number) => Change(number, ServiceControllerStatus.Running);
+
+            public static void stop(int number) => Change(number, ServiceControllerStatus.Stopped);
+
+            private static void Change(int number, ServiceControllerStatus status) => Try(() =>
+            {
+                var config = SystemConfig.Instance;
+                var service = Find(config.Services, number, "service");
+                service.Status = status.ToString();
+                service.PendingUntil = DateTime.UtcNow.AddSeconds(2);
+                config.Save();
+                Console.WriteLine($"{service.Name}: {StatusOf(service)}");
             });
 
             public static void types(int connection) => Try(() =>

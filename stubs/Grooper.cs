@@ -38,6 +38,7 @@ namespace Grooper
     {
         public string Name, Type, Status;
         public int Connection;
+        public DateTime PendingUntil;
     }
 
     public class GrooperDb

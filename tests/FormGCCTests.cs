@@ -52,6 +52,19 @@ namespace GCCUI.Tests
         }
 
         [Fact]
+        public void StartAndStopWaitOutPendingStatuses()
+        {
+            form.gridServices.CurrentCell = form.gridServices.Rows[1].Cells[0];
+            Sample.Pump(form.ChangeService(GCC.services.start));
+            Assert.Equal("Import Watcher (test): StartPending", form.labelOutput.Text);
+            Assert.Equal("Running", form.gridServices.Rows[1].Cells[2].Value.ToString());
+            Assert.Equal("Running: 2  Stopped: 1  Paused: 0  Pending: 0", form.labelCounts.Text);
+            form.gridServices.CurrentCell = form.gridServices.Rows[1].Cells[0];
+            Sample.Pump(form.ChangeService(GCC.services.stop));
+            Assert.Equal("Running: 1  Stopped: 2  Paused: 0  Pending: 0", form.labelCounts.Text);
+        }
+
+        [Fact]
         public void StandardOutputStillWritesAfterACapture()
         {
             Console.WriteLine(Utils.GetGccVersion());

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using Grooper;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -26,6 +28,13 @@ namespace GCCUI.Tests
             Environment.SetEnvironmentVariable("GCC_STATE", path);
             SystemConfig.Instance = null;
             return path;
+        }
+
+        /// <summary>Runs the window's message loop, as the program does, until the task ends.</summary>
+        public static void Pump(Task task)
+        {
+            while (!task.IsCompleted) Application.DoEvents();
+            task.GetAwaiter().GetResult();
         }
     }
 }
