@@ -22,6 +22,11 @@ namespace GCCUI
             this.buttonRefresh = new System.Windows.Forms.ToolStripButton();
             this.buttonStart = new System.Windows.Forms.ToolStripButton();
             this.buttonStop = new System.Windows.Forms.ToolStripButton();
+            this.comboServiceTypes = new System.Windows.Forms.ToolStripComboBox();
+            this.buttonHost = new System.Windows.Forms.ToolStripButton();
+            this.buttonHostCopy = new System.Windows.Forms.ToolStripButton();
+            this.buttonStopHosted = new System.Windows.Forms.ToolStripButton();
+            this.buttonStopAllHosted = new System.Windows.Forms.ToolStripButton();
             this.buttonLicense = new System.Windows.Forms.ToolStripButton();
             this.gridServices = new System.Windows.Forms.DataGridView();
             this.columnNumber = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -46,12 +51,18 @@ namespace GCCUI
             this.buttonRefresh,
             this.buttonStart,
             this.buttonStop,
+            this.comboServiceTypes,
+            this.buttonHost,
+            this.buttonHostCopy,
+            this.buttonStopHosted,
+            this.buttonStopAllHosted,
             this.buttonLicense});
             // 
             // comboConnections
             // 
             this.comboConnections.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboConnections.ToolTipText = "Connection";
+            this.comboConnections.SelectedIndexChanged += new System.EventHandler(this.comboConnections_SelectedIndexChanged);
             // 
             // buttonRefresh
             // 
@@ -70,6 +81,37 @@ namespace GCCUI
             this.buttonStop.Image = global::GCCUI.Properties.Resources.service_stop;
             this.buttonStop.Text = "Stop";
             this.buttonStop.Click += new System.EventHandler(this.buttonStop_Click);
+            // 
+            // comboServiceTypes
+            // 
+            this.comboServiceTypes.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboServiceTypes.ToolTipText = "Service type";
+            this.comboServiceTypes.SelectedIndexChanged += new System.EventHandler(this.comboServiceTypes_SelectedIndexChanged);
+            // 
+            // buttonHost
+            // 
+            this.buttonHost.Enabled = false;
+            this.buttonHost.Image = global::GCCUI.Properties.Resources.application_lightning;
+            this.buttonHost.Text = "Host";
+            this.buttonHost.Click += new System.EventHandler(this.buttonHost_Click);
+            // 
+            // buttonHostCopy
+            // 
+            this.buttonHostCopy.Image = global::GCCUI.Properties.Resources.application_double;
+            this.buttonHostCopy.Text = "Host copy";
+            this.buttonHostCopy.Click += new System.EventHandler(this.buttonHostCopy_Click);
+            // 
+            // buttonStopHosted
+            // 
+            this.buttonStopHosted.Image = global::GCCUI.Properties.Resources.service_delete;
+            this.buttonStopHosted.Text = "Stop hosted";
+            this.buttonStopHosted.Click += new System.EventHandler(this.buttonStopHosted_Click);
+            // 
+            // buttonStopAllHosted
+            // 
+            this.buttonStopAllHosted.Image = global::GCCUI.Properties.Resources.service_delete_all;
+            this.buttonStopAllHosted.Text = "Stop all hosted";
+            this.buttonStopAllHosted.Click += new System.EventHandler(this.buttonStopAllHosted_Click);
             // 
             // buttonLicense
             // 
@@ -111,6 +153,7 @@ namespace GCCUI
             this.Controls.Add(this.toolStrip);
             this.Icon = global::GCCUI.Properties.Resources.ProgramIcon;
             this.Text = "GCC UI";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormGCC_FormClosing);
             this.Load += new System.EventHandler(this.FormGCC_Load);
             this.toolStrip.ResumeLayout(false);
             this.toolStrip.PerformLayout();
@@ -129,6 +172,11 @@ namespace GCCUI
         internal System.Windows.Forms.ToolStripButton buttonRefresh;
         internal System.Windows.Forms.ToolStripButton buttonStart;
         internal System.Windows.Forms.ToolStripButton buttonStop;
+        internal System.Windows.Forms.ToolStripComboBox comboServiceTypes;
+        internal System.Windows.Forms.ToolStripButton buttonHost;
+        internal System.Windows.Forms.ToolStripButton buttonHostCopy;
+        internal System.Windows.Forms.ToolStripButton buttonStopHosted;
+        internal System.Windows.Forms.ToolStripButton buttonStopAllHosted;
         internal System.Windows.Forms.ToolStripButton buttonLicense;
         internal System.Windows.Forms.DataGridView gridServices;
         private System.Windows.Forms.DataGridViewTextBoxColumn columnNumber;

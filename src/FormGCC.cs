@@ -10,6 +10,7 @@ namespace GCCUI
     {
         internal Connections connections;
         internal Services services;
+        internal readonly HostedServices hostedServices = new HostedServices();
 
         public FormGCC()
         {
@@ -23,6 +24,11 @@ namespace GCCUI
             LoadServices();
         }
 
+        private void FormGCC_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            hostedServices.KillAll();
+        }
+
         internal void LoadConnections()
         {
             connections = new Connections();
@@ -34,9 +40,12 @@ namespace GCCUI
         internal void LoadServices()
         {
             services = Services.GetServices();
+            Services all = new Services();
+            all.AddRange(services);
+            all.AddRange(hostedServices);
             gridServices.Rows.Clear();
-            services.ForEach(s => gridServices.Rows.Add(s.Number, s.Name, s.Status, s.RepositoryName, s.Connection));
-            labelCounts.Text = $"Running: {services.RunningCount}  Stopped: {services.StoppedCount}  Paused: {services.PausedCount}  Pending: {services.PendingCount}";
+            all.ForEach(s => gridServices.Rows.Add(s.Number, s.Name, s.Status, s.RepositoryName, s.Connection));
+            labelCounts.Text = $"Running: {all.RunningCount}  Stopped: {all.StoppedCount}  Paused: {all.PausedCount}  Pending: {all.PendingCount}";
         }
 
         private async Task AwaitRefresh()
@@ -46,6 +55,19 @@ namespace GCCUI
         }
 
         private object SelectedNumber => gridServices.CurrentRow?.Cells[0].Value ?? 0;
+
+        private void comboConnections_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            comboServiceTypes.Items.Clear();
+            if (comboConnections.SelectedItem is Connection connection)
+                comboServiceTypes.Items.AddRange(new ServiceTypes(connection).ToArray());
+            if (comboServiceTypes.Items.Count > 0) comboServiceTypes.SelectedIndex = 0;
+        }
+
+        private void comboServiceTypes_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            buttonHost.Enabled = comboServiceTypes.SelectedItem is ServiceType type && Services.IsActivityProcessing(type.TypeName);
+        }
 
         private void buttonRefresh_Click(object sender, EventArgs e)
         {
@@ -69,6 +91,49 @@ namespace GCCUI
             if (service == null) return;
             labelOutput.Text = EmbedGCC.GetConsoleOutput(() => command(service.Number), clearCache: true).Trim();
             await AwaitRefresh();
+        }
+
+        private void buttonHost_Click(object sender, EventArgs e)
+        {
+            Connection connection = (Connection)comboConnections.SelectedItem;
+            ServiceType type = (ServiceType)comboServiceTypes.SelectedItem;
+            if (!OpenDatabase(connection.RepositoryName)) return;
+            hostedServices.Add(HostedServices.New($"services host {connection.Number} {type.TypeName}"), connection, type.TypeName);
+            LoadServices();
+        }
+
+        private void buttonHostCopy_Click(object sender, EventArgs e)
+        {
+            Service service = services.GetService(SelectedNumber);
+            if (service == null || !OpenDatabase(service.RepositoryName)) return;
+            hostedServices.Add(HostedServices.New($"services run {service.Number}"), service);
+            LoadServices();
+        }
+
+        private bool OpenDatabase(string repositoryName)
+        {
+            try
+            {
+                Service.GetDatabase(repositoryName);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                labelOutput.Text = $"{repositoryName}: {ex.Message}";
+                return false;
+            }
+        }
+
+        private void buttonStopHosted_Click(object sender, EventArgs e)
+        {
+            hostedServices.Kill(Convert.ToInt32(SelectedNumber));
+            LoadServices();
+        }
+
+        private void buttonStopAllHosted_Click(object sender, EventArgs e)
+        {
+            hostedServices.KillAll();
+            LoadServices();
         }
 
         private void buttonLicense_Click(object sender, EventArgs e)

@@ -65,6 +65,13 @@ namespace Grooper
             return list[number - 1];
         }
 
+        private static void Host(DataSource source, string what)
+        {
+            new GrooperDb(source).Connect();
+            Console.WriteLine($"Hosting {what} on repository {source.RepositoryName}. Kill this process to stop it.");
+            Thread.Sleep(Timeout.Infinite);
+        }
+
         public static class utils
         {
             public static void about() => Console.WriteLine($"Version: {Version}");
@@ -125,6 +132,19 @@ namespace Grooper
                     Console.WriteLine($"Description: {type.GetCustomAttribute<DescriptionAttribute>().Description}");
                     Console.WriteLine();
                 }
+            });
+
+            public static void host(int connection, string typeName) => Try(() =>
+            {
+                Type type = TypeMgr.AllTypes.FirstOrDefault(t => t.Name == typeName) ?? throw new Exception($"There is no service type {typeName}.");
+                Host(Find(SystemConfig.Instance.DataSources, connection, "connection"), type.Name);
+            });
+
+            public static void run(int number) => Try(() =>
+            {
+                var config = SystemConfig.Instance;
+                var service = Find(config.Services, number, "service");
+                Host(Find(config.DataSources, service.Connection, "connection"), $"a copy of {service.Name}");
             });
         }
 

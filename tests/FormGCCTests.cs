@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using GCCUI.Classes;
@@ -62,6 +63,59 @@ namespace GCCUI.Tests
             form.gridServices.CurrentCell = form.gridServices.Rows[1].Cells[0];
             Sample.Pump(form.ChangeService(GCC.services.stop));
             Assert.Equal("Running: 1  Stopped: 2  Paused: 0  Pending: 0", form.labelCounts.Text);
+        }
+
+        [Fact]
+        public void HostIsOfferedOnlyForActivityProcessing()
+        {
+            Assert.Equal(new[] { "ActivityProcessing", "ImportWatcher" }, form.comboServiceTypes.Items.Cast<ServiceType>().Select(t => t.TypeName));
+            Assert.Equal("Import Watcher", ((ServiceType)form.comboServiceTypes.Items[1]).DisplayName);
+            Assert.True(form.buttonHost.Enabled);
+            form.comboServiceTypes.SelectedIndex = 1;
+            Assert.False(form.buttonHost.Enabled);
+        }
+
+        [Fact]
+        public void HostAndHostCopyRunInGccProcesses()
+        {
+            form.buttonHost.PerformClick();
+            form.gridServices.CurrentCell = form.gridServices.Rows[1].Cells[0];
+            form.buttonHostCopy.PerformClick();
+            Assert.Equal(new[] { -1, -2 }, form.hostedServices.Select(s => s.Number));
+            Assert.Equal("Hosted Service (ActivityProcessing)", form.gridServices.Rows[3].Cells[1].Value);
+            Assert.Equal("Hosted Service (Copy of Import Watcher (test))", form.gridServices.Rows[4].Cells[1].Value);
+            Assert.Equal("Running: 3  Stopped: 2  Paused: 0  Pending: 0", form.labelCounts.Text);
+            Assert.All(form.hostedServices, s => Assert.False(s.Process.WaitForExit(3000)));
+        }
+
+        [Fact]
+        public void StopHostedStopAllAndClosingEndTheProcesses()
+        {
+            for (int i = 0; i < 3; i++) form.buttonHost.PerformClick();
+            int[] ids = form.hostedServices.Select(s => s.Process.Id).ToArray();
+            form.gridServices.CurrentCell = form.gridServices.Rows[3].Cells[0];
+            form.buttonStopHosted.PerformClick();
+            Assert.Equal(new[] { -2, -3 }, form.hostedServices.Select(s => s.Number));
+            Assert.False(Running(ids[0]));
+            Assert.True(Running(ids[1]));
+            form.buttonStopAllHosted.PerformClick();
+            Assert.Empty(form.hostedServices);
+            Assert.False(Running(ids[2]));
+            form.buttonHost.PerformClick();
+            int last = form.hostedServices[0].Process.Id;
+            form.Close();
+            Assert.False(Running(last));
+        }
+
+        static bool Running(int id) => Process.GetProcesses().Any(p => p.Id == id);
+
+        [Fact]
+        public void HostOnAnOfflineRepositoryShowsTheErrorAndStartsNothing()
+        {
+            form.comboConnections.SelectedIndex = 2;
+            form.buttonHost.PerformClick();
+            Assert.Empty(form.hostedServices);
+            Assert.StartsWith("grooper_archive: ", form.labelOutput.Text);
         }
 
         [Fact]

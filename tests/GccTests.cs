@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using GCCUI.Classes;
 using Grooper;
 using Xunit;
@@ -23,6 +24,15 @@ namespace GCCUI.Tests
         {
             Assert.Equal("There is no service 9." + Environment.NewLine, EmbedGCC.GetConsoleOutput(() => GCC.services.start(9), clearCache: true));
             Assert.Equal(2, Services.GetServices().StoppedCount);
+        }
+
+        [Fact]
+        public void GccPrintsOneLineAndFailsOnAnUnknownType()
+        {
+            Process gcc = Process.Start(new ProcessStartInfo("gcc", "services host 1 NoSuchType") { UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.Equal("There is no service type NoSuchType." + Environment.NewLine, gcc.StandardOutput.ReadToEnd());
+            gcc.WaitForExit();
+            Assert.Equal(1, gcc.ExitCode);
         }
     }
 }
