@@ -19,6 +19,7 @@ namespace GCCUI
         {
             this.toolStrip = new System.Windows.Forms.ToolStrip();
             this.comboConnections = new System.Windows.Forms.ToolStripComboBox();
+            this.buttonAddConnection = new System.Windows.Forms.ToolStripButton();
             this.buttonRefresh = new System.Windows.Forms.ToolStripButton();
             this.buttonStart = new System.Windows.Forms.ToolStripButton();
             this.buttonStop = new System.Windows.Forms.ToolStripButton();
@@ -48,6 +49,7 @@ namespace GCCUI
             this.toolStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.comboConnections,
+            this.buttonAddConnection,
             this.buttonRefresh,
             this.buttonStart,
             this.buttonStop,
@@ -63,6 +65,12 @@ namespace GCCUI
             this.comboConnections.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboConnections.ToolTipText = "Connection";
             this.comboConnections.SelectedIndexChanged += new System.EventHandler(this.comboConnections_SelectedIndexChanged);
+            // 
+            // buttonAddConnection
+            // 
+            this.buttonAddConnection.Image = global::GCCUI.Properties.Resources.database_connect;
+            this.buttonAddConnection.Text = "Add connection";
+            this.buttonAddConnection.Click += new System.EventHandler(this.buttonAddConnection_Click);
             // 
             // buttonRefresh
             // 
@@ -169,6 +177,7 @@ namespace GCCUI
 
         internal System.Windows.Forms.ToolStrip toolStrip;
         internal System.Windows.Forms.ToolStripComboBox comboConnections;
+        internal System.Windows.Forms.ToolStripButton buttonAddConnection;
         internal System.Windows.Forms.ToolStripButton buttonRefresh;
         internal System.Windows.Forms.ToolStripButton buttonStart;
         internal System.Windows.Forms.ToolStripButton buttonStop;

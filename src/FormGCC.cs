@@ -69,6 +69,14 @@ namespace GCCUI
             buttonHost.Enabled = comboServiceTypes.SelectedItem is ServiceType type && Services.IsActivityProcessing(type.TypeName);
         }
 
+        private void buttonAddConnection_Click(object sender, EventArgs e)
+        {
+            using (FormAddConnection form = new FormAddConnection())
+            {
+                if (form.ShowDialog(this) == DialogResult.OK) LoadConnections();
+            }
+        }
+
         private void buttonRefresh_Click(object sender, EventArgs e)
         {
             LoadConnections();

@@ -92,6 +92,14 @@ namespace Grooper
                     config.DataSources.Select((d, i) => new[] { (i + 1) + (i + 1 == config.Default ? "*" : ""),
                         d.RepositoryName, d.Server, d.Database, GrooperDb.Check(d).ToString(), Version }));
             });
+
+            public static void add(string server, string database, string user, string password) => Try(() =>
+            {
+                var config = SystemConfig.Instance;
+                config.DataSources.Add(new DataSource { Server = server, Database = database, User = user, Password = password });
+                config.Save();
+                Console.WriteLine($"Added connection {config.DataSources.Count}: {database} on {server}.");
+            });
         }
 
         public static class services

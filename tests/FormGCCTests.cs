@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using GCCUI.Classes;
 using Grooper;
 using Xunit;
@@ -116,6 +117,42 @@ namespace GCCUI.Tests
             form.buttonHost.PerformClick();
             Assert.Empty(form.hostedServices);
             Assert.StartsWith("grooper_archive: ", form.labelOutput.Text);
+        }
+
+        [Fact]
+        public void AddConnectionListsTheDatabasesOfAServerAndAddsOne()
+        {
+            using (FormAddConnection dialog = new FormAddConnection())
+            {
+                dialog.textServer.Text = "localhost";
+                dialog.textUser.Text = "gcc";
+                dialog.textPassword.Text = "gcc-sample";
+                dialog.buttonConnect_Click(null, EventArgs.Empty);
+                Assert.Contains("grooper_test", dialog.comboDatabases.Items.Cast<string>());
+                Assert.DoesNotContain("template1", dialog.comboDatabases.Items.Cast<string>());
+                dialog.comboDatabases.SelectedItem = "postgres";
+                dialog.buttonAdd_Click(null, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            form.LoadConnections();
+            Connection added = form.connections.GetConnection("postgres");
+            Assert.Equal(4, added.Number);
+            Assert.Equal(GrooperDb.DatabaseStatus.Online, added.Status);
+        }
+
+        [Fact]
+        public void AWrongPasswordListsNoDatabase()
+        {
+            using (FormAddConnection dialog = new FormAddConnection())
+            {
+                dialog.textServer.Text = "localhost";
+                dialog.textUser.Text = "gcc";
+                dialog.textPassword.Text = "wrong";
+                dialog.buttonConnect_Click(null, EventArgs.Empty);
+                Assert.Empty(dialog.comboDatabases.Items);
+                Assert.Equal("No database was found.", dialog.labelMessage.Text);
+                Assert.False(dialog.buttonAdd.Enabled);
+            }
         }
 
         [Fact]
