@@ -29,6 +29,8 @@ namespace GCCUI
             this.buttonStopHosted = new System.Windows.Forms.ToolStripButton();
             this.buttonStopAllHosted = new System.Windows.Forms.ToolStripButton();
             this.buttonLicense = new System.Windows.Forms.ToolStripButton();
+            this.textCommand = new System.Windows.Forms.ToolStripTextBox();
+            this.buttonRun = new System.Windows.Forms.ToolStripButton();
             this.gridServices = new System.Windows.Forms.DataGridView();
             this.columnNumber = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.columnName = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -39,6 +41,7 @@ namespace GCCUI
             this.labelVersion = new System.Windows.Forms.ToolStripStatusLabel();
             this.labelCounts = new System.Windows.Forms.ToolStripStatusLabel();
             this.labelOutput = new System.Windows.Forms.ToolStripStatusLabel();
+            this.panelConsole = new System.Windows.Forms.Panel();
             this.toolStrip.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gridServices)).BeginInit();
             this.statusStrip.SuspendLayout();
@@ -58,7 +61,9 @@ namespace GCCUI
             this.buttonHostCopy,
             this.buttonStopHosted,
             this.buttonStopAllHosted,
-            this.buttonLicense});
+            this.buttonLicense,
+            this.textCommand,
+            this.buttonRun});
             // 
             // comboConnections
             // 
@@ -127,6 +132,18 @@ namespace GCCUI
             this.buttonLicense.Text = "License";
             this.buttonLicense.Click += new System.EventHandler(this.buttonLicense_Click);
             // 
+            // textCommand
+            // 
+            this.textCommand.AutoSize = false;
+            this.textCommand.Size = new System.Drawing.Size(240, 25);
+            this.textCommand.ToolTipText = "GCC command";
+            // 
+            // buttonRun
+            // 
+            this.buttonRun.Image = global::GCCUI.Properties.Resources.script_lightning;
+            this.buttonRun.Text = "Run";
+            this.buttonRun.Click += new System.EventHandler(this.buttonRun_Click);
+            // 
             // gridServices
             // 
             this.gridServices.AllowUserToAddRows = false;
@@ -153,10 +170,18 @@ namespace GCCUI
             this.labelCounts,
             this.labelOutput});
             // 
+            // panelConsole
+            // 
+            this.panelConsole.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.panelConsole.Height = 200;
+            this.panelConsole.Click += new System.EventHandler(this.panelConsole_Click);
+            this.panelConsole.Resize += new System.EventHandler(this.panelConsole_Resize);
+            // 
             // FormGCC
             // 
             this.ClientSize = new System.Drawing.Size(1100, 600);
             this.Controls.Add(this.gridServices);
+            this.Controls.Add(this.panelConsole);
             this.Controls.Add(this.statusStrip);
             this.Controls.Add(this.toolStrip);
             this.Icon = global::GCCUI.Properties.Resources.ProgramIcon;
@@ -187,6 +212,8 @@ namespace GCCUI
         internal System.Windows.Forms.ToolStripButton buttonStopHosted;
         internal System.Windows.Forms.ToolStripButton buttonStopAllHosted;
         internal System.Windows.Forms.ToolStripButton buttonLicense;
+        internal System.Windows.Forms.ToolStripTextBox textCommand;
+        internal System.Windows.Forms.ToolStripButton buttonRun;
         internal System.Windows.Forms.DataGridView gridServices;
         private System.Windows.Forms.DataGridViewTextBoxColumn columnNumber;
         private System.Windows.Forms.DataGridViewTextBoxColumn columnName;
@@ -197,5 +224,6 @@ namespace GCCUI
         internal System.Windows.Forms.ToolStripStatusLabel labelVersion;
         internal System.Windows.Forms.ToolStripStatusLabel labelCounts;
         internal System.Windows.Forms.ToolStripStatusLabel labelOutput;
+        internal System.Windows.Forms.Panel panelConsole;
     }
 }

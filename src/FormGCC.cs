@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using GCCUI.Classes;
@@ -11,22 +13,33 @@ namespace GCCUI
         internal Connections connections;
         internal Services services;
         internal readonly HostedServices hostedServices = new HostedServices();
+        internal Process console;
+        private IntPtr consoleHandle;
 
         public FormGCC()
         {
             InitializeComponent();
         }
 
-        private void FormGCC_Load(object sender, EventArgs e)
+        private async void FormGCC_Load(object sender, EventArgs e)
         {
             labelVersion.Text = $"GCC {Utils.GetGccVersion()}";
             LoadConnections();
             LoadServices();
+            await StartConsole();
         }
 
         private void FormGCC_FormClosing(object sender, FormClosingEventArgs e)
         {
             hostedServices.KillAll();
+            try
+            {
+                console.Kill();
+            }
+            catch
+            {
+                //The console has ended.
+            }
         }
 
         internal void LoadConnections()
@@ -147,6 +160,42 @@ namespace GCCUI
         private void buttonLicense_Click(object sender, EventArgs e)
         {
             MessageBox.Show(this, new License().ConsoleOutput, "License");
+        }
+
+        private async Task StartConsole()
+        {
+            console = HostedServices.New(string.Empty);
+            consoleHandle = await Task.Run(() =>
+            {
+                for (int i = 0; i < 50 && !console.HasExited && console.MainWindowHandle == IntPtr.Zero; i++)
+                {
+                    Thread.Sleep(100);
+                    console.Refresh();
+                }
+                return console.HasExited ? IntPtr.Zero : console.MainWindowHandle;
+            });
+            if (consoleHandle == IntPtr.Zero) return; //No window to embed (always so under Mono).
+            EmbedGCC.SetParent(consoleHandle, panelConsole);
+            EmbedGCC.SetWindowLong(consoleHandle);
+            panelConsole_Resize(panelConsole, EventArgs.Empty);
+        }
+
+        private void panelConsole_Resize(object sender, EventArgs e)
+        {
+            if (consoleHandle != IntPtr.Zero) EmbedGCC.MoveWindow(consoleHandle, 0, 0, panelConsole.Width, panelConsole.Height);
+        }
+
+        private void panelConsole_Click(object sender, EventArgs e)
+        {
+            if (consoleHandle == IntPtr.Zero) return;
+            EmbedGCC.SetForeground(consoleHandle);
+            EmbedGCC.SetActive(consoleHandle);
+        }
+
+        private async void buttonRun_Click(object sender, EventArgs e)
+        {
+            if (consoleHandle != IntPtr.Zero) EmbedGCC.SendCommand(consoleHandle, textCommand.Text);
+            await AwaitRefresh();
         }
     }
 }

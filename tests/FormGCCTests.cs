@@ -156,6 +156,15 @@ namespace GCCUI.Tests
         }
 
         [Fact]
+        public void OpeningStartsTheGccConsoleAndClosingEndsIt()
+        {
+            Assert.Equal(string.Empty, form.console.StartInfo.Arguments);
+            Assert.True(form.console.Id > 0);
+            form.Close();
+            Assert.True(form.console.WaitForExit(5000));
+        }
+
+        [Fact]
         public void StandardOutputStillWritesAfterACapture()
         {
             Console.WriteLine(Utils.GetGccVersion());

@@ -27,10 +27,13 @@ namespace GCCUI.Tests
         }
 
         [Fact]
-        public void GccPrintsOneLineAndFailsOnAnUnknownType()
+        public void GccAnswersCommandsOnItsInputAndFailsOnAnUnknownOne()
         {
-            Process gcc = Process.Start(new ProcessStartInfo("gcc", "services host 1 NoSuchType") { UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.Equal("There is no service type NoSuchType." + Environment.NewLine, gcc.StandardOutput.ReadToEnd());
+            Process gcc = Process.Start(new ProcessStartInfo("gcc") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            gcc.StandardInput.Write("utils about\nservices host 1 NoSuchType\nexit\nutils about\n");
+            gcc.StandardInput.Close();
+            Assert.Equal(new[] { "Version: 0.1 (Grooper stand-in)", "There is no service type NoSuchType." },
+                gcc.StandardOutput.ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
             gcc.WaitForExit();
             Assert.Equal(1, gcc.ExitCode);
         }
