@@ -122,12 +122,8 @@ namespace GCCUI.Tests
         [Fact]
         public void AddConnectionListsTheDatabasesOfAServerAndAddsOne()
         {
-            using (FormAddConnection dialog = new FormAddConnection())
+            using (FormAddConnection dialog = Connect("gcc-sample"))
             {
-                dialog.textServer.Text = "localhost";
-                dialog.textUser.Text = "gcc";
-                dialog.textPassword.Text = "gcc-sample";
-                dialog.buttonConnect_Click(null, EventArgs.Empty);
                 Assert.Contains("grooper_test", dialog.comboDatabases.Items.Cast<string>());
                 Assert.DoesNotContain("template1", dialog.comboDatabases.Items.Cast<string>());
                 dialog.comboDatabases.SelectedItem = "postgres";
@@ -140,15 +136,21 @@ namespace GCCUI.Tests
             Assert.Equal(GrooperDb.DatabaseStatus.Online, added.Status);
         }
 
+        static FormAddConnection Connect(string password)
+        {
+            FormAddConnection dialog = new FormAddConnection();
+            dialog.textServer.Text = "localhost";
+            dialog.textUser.Text = "gcc";
+            dialog.textPassword.Text = password;
+            dialog.buttonConnect_Click(null, EventArgs.Empty);
+            return dialog;
+        }
+
         [Fact]
         public void AWrongPasswordListsNoDatabase()
         {
-            using (FormAddConnection dialog = new FormAddConnection())
+            using (FormAddConnection dialog = Connect("wrong"))
             {
-                dialog.textServer.Text = "localhost";
-                dialog.textUser.Text = "gcc";
-                dialog.textPassword.Text = "wrong";
-                dialog.buttonConnect_Click(null, EventArgs.Empty);
                 Assert.Empty(dialog.comboDatabases.Items);
                 Assert.Equal("No database was found.", dialog.labelMessage.Text);
                 Assert.False(dialog.buttonAdd.Enabled);
@@ -162,12 +164,6 @@ namespace GCCUI.Tests
             Assert.True(form.console.Id > 0);
             form.Close();
             Assert.True(form.console.WaitForExit(5000));
-        }
-
-        [Fact]
-        public void StandardOutputStillWritesAfterACapture()
-        {
-            Console.WriteLine(Utils.GetGccVersion());
         }
     }
 }

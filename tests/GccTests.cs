@@ -14,6 +14,12 @@ namespace GCCUI.Tests
         }
 
         [Fact]
+        public void StandardOutputStillWritesAfterACapture()
+        {
+            Console.WriteLine(Utils.GetGccVersion());
+        }
+
+        [Fact]
         public void TheLicenseSaysThereIsNone()
         {
             Assert.StartsWith("No Grooper licence is installed on this machine", new License().ConsoleOutput);
