@@ -11,6 +11,6 @@ SQL
 for db in grooper_main grooper_test; do su postgres -c "createdb -O gcc $db" 2>/dev/null || true; done
 if [ -z "$DISPLAY" ]; then
   export DISPLAY=:99
-  [ -e /tmp/.X11-unix/X99 ] || { Xvfb :99 -screen 0 1280x800x24 >/dev/null 2>&1 & sleep 2; }
+  Xvfb :99 -screen 0 1280x800x24 >/dev/null 2>&1 & sleep 2 # ends at once where :99 is served already
 fi
 export PATH="$PWD/stubs/bin:$PATH"
