@@ -113,6 +113,7 @@ namespace GCCUI.Tests
         [Fact]
         public void HostOnAnOfflineRepositoryShowsTheErrorAndStartsNothing()
         {
+            Service.GetDatabase("grooper_main");
             form.comboConnections.SelectedIndex = 2;
             form.buttonHost.PerformClick();
             Assert.Empty(form.hostedServices);

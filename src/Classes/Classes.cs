@@ -336,6 +336,7 @@ namespace GCCUI.Classes
         public readonly string RepositoryName;
         public readonly int Connection;
         private static GrooperDb _Database;
+        private static string _DatabaseRepositoryName;
 
         public Service(int number, string name, string status, string repositoryName, int connection)
         {
@@ -348,9 +349,10 @@ namespace GCCUI.Classes
         }
         public static GrooperDb GetDatabase(string repositoryName)
         {
-            if (_Database == null)
+            if (_Database == null || _DatabaseRepositoryName != repositoryName)
             {
                 _Database = new GrooperDb(GetRepository(repositoryName));
+                _DatabaseRepositoryName = repositoryName;
             }
             if (_Database.State != ConnectionState.Open)
             {
