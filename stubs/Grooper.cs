@@ -74,12 +74,6 @@ namespace Grooper
             }
         }
     }
-
-    public static class ObjectDeserializer
-    {
-        public static object FromJson(string json, Type type) =>
-            string.IsNullOrEmpty(json) ? Activator.CreateInstance(type) : JsonConvert.DeserializeObject(json, type);
-    }
 }
 
 namespace Grooper.GlobalCode

@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using Grooper;
 using Grooper.GlobalCode;
 using Grooper.Services;
+using Newtonsoft.Json;
 
 namespace GCCUI.Classes
 {
@@ -233,7 +234,7 @@ namespace GCCUI.Classes
         {
             Process = process;
             Type = GetType(typeName);
-            Settings = ObjectDeserializer.FromJson(settingsJson, Type);
+            Settings = JsonConvert.DeserializeObject(settingsJson, Type);
         }
 
         public HostedService(int number, Process process, Service service)
