@@ -367,7 +367,7 @@ namespace GCCUI.Classes
         }
         public static Type GetType(string typeName)
         {
-            return Grooper.GlobalCode.TypeMgr.AllTypes.FirstOrDefault(x => x.Name == typeName);
+            return TypeMgr.AllTypes.FirstOrDefault(x => x.Name == typeName);
         }
 
         public override string ToString()
